@@ -1,0 +1,7 @@
+<%@ Page Language="C#" %>
+<!DOCTYPE html>
+<html>
+<body>
+    <%= Session["LoginStoreName"] %> <%= Session["LoginUserName"] %>
+</body>
+</html>
