@@ -15,7 +15,7 @@ public class LoginTests
 
     private static string Code(string key, string password)
     {
-        return (string)new mainfunc().GetCAPTCHA(new WcfCAPTCHA { PUBLICKEY = key, MIXKEY = password });
+        return new mainfunc().GetCAPTCHA(new WcfCAPTCHA { PUBLICKEY = key, MIXKEY = password });
     }
 
     /// <summary>

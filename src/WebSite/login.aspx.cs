@@ -136,7 +136,7 @@ public partial class Login : System.Web.UI.Page
             WcfCAPTCHA captch = new WcfCAPTCHA();
             captch.PUBLICKEY = COSNT_CAPTCHA;
             captch.MIXKEY = s;
-            AccessData.result_code = (string)libfunc.GetCAPTCHA(captch);
+            AccessData.result_code = libfunc.GetCAPTCHA(captch);
             //========================================
             var query_SYS_userdat = from db in proxyDB2.SYS_userdat
                                     where db.USER_ID == AccessData.USER_ID &&

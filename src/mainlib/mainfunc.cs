@@ -38,7 +38,7 @@ namespace mainlib
         /// <summary>
         /// 密碼編碼：以 PUBLICKEY 為鍵，取 MIXKEY 的 HMAC-SHA256，回傳 Base64 字串
         /// </summary>
-        public object GetCAPTCHA(WcfCAPTCHA captch)
+        public string GetCAPTCHA(WcfCAPTCHA captch)
         {
             using (HMACSHA256 hmac = new HMACSHA256(Encoding.UTF8.GetBytes(captch.PUBLICKEY)))
             {
