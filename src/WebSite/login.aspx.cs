@@ -129,13 +129,13 @@ public partial class Login : System.Web.UI.Page
             LoginAccess AccessData = new LoginAccess();
             AccessData.USER_ID = TextBox1.Text.Trim();
 
-            string s = TextBox2.Text.Trim();
+            string passwd = TextBox2.Text.Trim();
             //=====================================
             List<cSYS_userdat> results = new List<cSYS_userdat>();
             //=====================================
             WcfCAPTCHA captch = new WcfCAPTCHA();
             captch.PUBLICKEY = COSNT_CAPTCHA;
-            captch.MIXKEY = s;
+            captch.MIXKEY = passwd;
             AccessData.result_code = libfunc.GetCAPTCHA(captch);
             //========================================
             var query_SYS_userdat = from db in proxyDB2.SYS_userdat
